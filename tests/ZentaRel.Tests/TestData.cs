@@ -1,5 +1,6 @@
 using System;
 using System.Text;
+using Xunit;
 
 namespace ZentaRel.Tests
 {
@@ -15,6 +16,12 @@ namespace ZentaRel.Tests
 			return o_field;
 		}
 
+		/// <summary>NUL-terminated ASCII, as the native calls take their strings.</summary>
+		public static byte[] Ascii(string i_text)
+		{
+			return Field(i_text, i_text.Length + 1);
+		}
+
 		public static string Text(byte[] i_raw, int i_offset, int i_size)
 		{
 			return Encoding.ASCII.GetString(i_raw, i_offset, i_size).TrimEnd('\0');
@@ -23,6 +30,25 @@ namespace ZentaRel.Tests
 		public static string Text(byte[] i_field)
 		{
 			return Text(i_field, 0, i_field.Length);
+		}
+
+		/// <summary>A ManagedClass whose interface is created, with the stand-in's default settings.</summary>
+		public static ManagedClass CreatedInterface()
+		{
+			ManagedClass o_as = new ManagedClass();
+			Assert.Equal(0, o_as.GALTEMEXCreateInterface());
+			return o_as;
+		}
+
+		public static unsafe string LastMessage(ManagedClass i_as, out int o_code)
+		{
+			byte[] message = new byte[256];
+			o_code = -1;
+			fixed (byte* pMessage = message)
+			{
+				Assert.Equal(0, i_as.GALTEMEXGetLastMessage(ref o_code, pMessage));
+			}
+			return Text(message);
 		}
 
 		public static Ts_ASStaticInfo StaticInfo(string i_identifier, string i_firstNames, string i_surname)
