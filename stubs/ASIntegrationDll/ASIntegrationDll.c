@@ -10,6 +10,7 @@
 #include <stdio.h>
 #include <stdlib.h>
 #include <string.h>
+#include <time.h>
 
 enum
 {
@@ -24,6 +25,8 @@ enum
 
 #define AS_VERSION 100
 #define AS_TEXT 64
+#define AS_FINGERS 10
+#define AS_REGISTER 64
 
 /* The records of src/Ts_*.cs, field for field, with the platform's natural alignment. */
 typedef struct
@@ -67,6 +70,48 @@ typedef struct
 	unsigned char *Portrait;
 	char PortraitSize[10], ResponseCode[10], ResponseMessage[100], ResultsDateTime[50], Status[10], Surname[50];
 } Ts_ASResultRetrieveByASRefResponse;
+
+/* The packages, packed and little-endian: a data package's header is followed by its fingers. */
+#pragma pack(push, 1)
+typedef struct
+{
+	char magic[4];
+	int32_t size;
+	char UserID[20];
+	int32_t externalKey;
+	int16_t identifierType, gender, populationGroup, searchType;
+	Ts_ASStaticInfo info;
+	int32_t previousConvictions;
+	uint32_t premiumService;
+	uint16_t fingerCount;
+} PackageHeader;
+
+typedef struct
+{
+	uint16_t number, quality, length;
+} FingerHeader;
+
+typedef struct
+{
+	char magic[4];
+	int32_t size;
+	Ts_ASUserProfileStaticInfoEx profile;
+} ProfilePackage;
+#pragma pack(pop)
+
+/* The host's register of uploads, which ASDestroyInterface keeps. */
+typedef struct
+{
+	int used;
+	uint32_t hostReference, integratorKey, publicKey, verificationSearch;
+	char user[AS_TEXT];
+	unsigned long sequence;
+	time_t time;
+	unsigned char *package;
+} Upload;
+
+static Upload g_uploads[AS_REGISTER];
+static unsigned long g_uploadSequence;
 
 /* The settings and sign-on that ASCreateInterface sets up and ASDestroyInterface forgets. */
 static struct
@@ -313,4 +358,409 @@ int32_t ASDestroyAllocatedMemory(void **i_pIntPtr_MemoryAddressOfBuffer)
 	free(*i_pIntPtr_MemoryAddressOfBuffer);
 	*i_pIntPtr_MemoryAddressOfBuffer = NULL;
 	return finish(AS_OK, "Memory released");
+}
+
+static const FingerHeader *firstFinger(const PackageHeader *i_header)
+{
+	return (const FingerHeader *)(i_header + 1);
+}
+
+static const FingerHeader *nextFinger(const FingerHeader *i_finger)
+{
+	return (const FingerHeader *)((const unsigned char *)(i_finger + 1) + i_finger->length);
+}
+
+/* The package's header when its magic is known, its size is the one handed in and its finger records end exactly there. */
+static const PackageHeader *validPackage(const unsigned char *i_package, int32_t i_size)
+{
+	const PackageHeader *header = (const PackageHeader *)i_package;
+	const FingerHeader *finger;
+	int finger_index;
+	if (i_package == NULL || i_size < (int32_t)sizeof(PackageHeader) || header->size != i_size
+		|| (memcmp(header->magic, "ASOP", 4) != 0 && memcmp(header->magic, "ASVP", 4) != 0))
+		return NULL;
+	finger = firstFinger(header);
+	for (finger_index = 0; finger_index < header->fingerCount; finger_index++)
+	{
+		if ((const unsigned char *)(finger + 1) > i_package + i_size)
+			return NULL;
+		finger = nextFinger(finger);
+	}
+	return (const unsigned char *)finger == i_package + i_size ? header : NULL;
+}
+
+#define REQUIRE_PACKAGE(header, package, size) \
+	const PackageHeader *header = validPackage(package, size); \
+	if (header == NULL) \
+		return finish(AS_INVALID_PACKAGE, "Invalid package")
+
+static int32_t requireCapture(const unsigned char *i_userID)
+{
+	REQUIRE_INTERFACE();
+	if (!g_session.signedOn)
+		return finish(AS_NOT_SIGNED_ON, "No user signed on");
+	if (isEmpty(i_userID))
+		return finish(AS_BAD_ARGUMENT, "Missing user ID");
+	return AS_OK;
+}
+
+/* "Scans" fingers first, first + step, ... of the header's Identifier into a new package. */
+static unsigned char *capturePackage(PackageHeader *io_header, int i_first, int i_step, int i_count)
+{
+	char templates[AS_FINGERS][AS_TEXT];
+	size_t size = sizeof(PackageHeader);
+	unsigned char *package, *write;
+	int finger_index;
+	for (finger_index = 0; finger_index < i_count; finger_index++)
+		size += sizeof(FingerHeader) + snprintf(templates[finger_index], AS_TEXT, "%.20s/%d", io_header->info.Identifier, i_first + finger_index * i_step);
+	io_header->size = (int32_t)size;
+	io_header->fingerCount = (uint16_t)i_count;
+	package = malloc(size);
+	memcpy(package, io_header, sizeof(PackageHeader));
+	write = package + sizeof(PackageHeader);
+	for (finger_index = 0; finger_index < i_count; finger_index++)
+	{
+		FingerHeader finger;
+		unsigned sum = 0;
+		size_t byte_index;
+		finger.number = (uint16_t)(i_first + finger_index * i_step);
+		finger.length = (uint16_t)strlen(templates[finger_index]);
+		for (byte_index = 0; byte_index < finger.length; byte_index++)
+			sum += (unsigned char)templates[finger_index][byte_index];
+		finger.quality = (uint16_t)(40 + sum % 60);
+		memcpy(write, &finger, sizeof finger);
+		memcpy(write + sizeof finger, templates[finger_index], finger.length);
+		write += sizeof finger + finger.length;
+	}
+	return package;
+}
+
+int32_t ASOfflineCapturePS(const unsigned char *i_pb_UserID, int32_t i_i_ExternalKey, int16_t i_s_IdentifierType, int16_t i_s_Gender,
+	int16_t i_s_PopulationGroup, int16_t i_s_SearchType, const unsigned char *i_pb_ASStaticInfo, void **o_ppuc_DataPackage,
+	int i_b_PreviousConvictions, uint32_t i_ui_PremiumService)
+{
+	PackageHeader header;
+	int32_t i_ret = requireCapture(i_pb_UserID);
+	if (i_ret != AS_OK)
+		return i_ret;
+	if (i_pb_ASStaticInfo == NULL || i_pb_ASStaticInfo[0] == 0)
+		return finish(AS_BAD_ARGUMENT, "Missing identifier");
+	memset(&header, 0, sizeof header);
+	memcpy(header.magic, "ASOP", 4);
+	putText(header.UserID, sizeof header.UserID, (const char *)i_pb_UserID);
+	header.externalKey = i_i_ExternalKey;
+	header.identifierType = i_s_IdentifierType;
+	header.gender = i_s_Gender;
+	header.populationGroup = i_s_PopulationGroup;
+	header.searchType = i_s_SearchType;
+	memcpy(&header.info, i_pb_ASStaticInfo, sizeof header.info);
+	header.previousConvictions = i_b_PreviousConvictions;
+	header.premiumService = i_ui_PremiumService;
+	*o_ppuc_DataPackage = capturePackage(&header, 1, 1, AS_FINGERS);
+	return finish(AS_OK, "Captured fingers 1 to 10 of %.20s (%d bytes)", header.info.Identifier, header.size);
+}
+
+int32_t ASOfflineCaptureVerification(const unsigned char *i_puc_UserID, uint32_t i_ui_ExternalKey, const unsigned char *i_puc_ReferenceNo,
+	const unsigned char *i_puc_UserMachineReference, const unsigned char *i_i_IDNumber, void **o_ppuc_DataPackage)
+{
+	PackageHeader header;
+	int32_t i_ret = requireCapture(i_puc_UserID);
+	(void)i_puc_UserMachineReference;
+	if (i_ret != AS_OK)
+		return i_ret;
+	if (isEmpty(i_i_IDNumber))
+		return finish(AS_BAD_ARGUMENT, "Missing ID number");
+	memset(&header, 0, sizeof header);
+	memcpy(header.magic, "ASVP", 4);
+	putText(header.UserID, sizeof header.UserID, (const char *)i_puc_UserID);
+	header.externalKey = (int32_t)i_ui_ExternalKey;
+	putText(header.info.Identifier, sizeof header.info.Identifier, (const char *)i_i_IDNumber);
+	putText(header.info.BarcodeOrReference, sizeof header.info.BarcodeOrReference, i_puc_ReferenceNo == NULL ? "" : (const char *)i_puc_ReferenceNo);
+	*o_ppuc_DataPackage = capturePackage(&header, 1, 5, 2);
+	return finish(AS_OK, "Captured fingers 1 and 6 of %.20s (%d bytes)", header.info.Identifier, header.size);
+}
+
+int32_t ASValidateOfflineDataPackage(const unsigned char *i_pB_UserProfilePackage, int32_t i_i_UserProfilePackageSize)
+{
+	REQUIRE_INTERFACE();
+	REQUIRE_PACKAGE(header, i_pB_UserProfilePackage, i_i_UserProfilePackageSize);
+	return finish(AS_OK, "Package of %.20s is valid (%d bytes, %d fingers)", header->info.Identifier, header->size, header->fingerCount);
+}
+
+int32_t ASRetrieveOfflineStaticData(const unsigned char *i_pb_DataPackage, int32_t i_i_ASOfflineDataPackageSize, int16_t *o_ps_IdentifierType,
+	int16_t *o_ps_Gender, int16_t *o_ps_PopulationGroup, int16_t *o_ps_SearchType, unsigned char *o_pb_ASStaticOfflineInfo)
+{
+	REQUIRE_INTERFACE();
+	REQUIRE_PACKAGE(header, i_pb_DataPackage, i_i_ASOfflineDataPackageSize);
+	*o_ps_IdentifierType = header->identifierType;
+	*o_ps_Gender = header->gender;
+	*o_ps_PopulationGroup = header->populationGroup;
+	*o_ps_SearchType = header->searchType;
+	memcpy(o_pb_ASStaticOfflineInfo, &header->info, sizeof header->info);
+	return finish(AS_OK, "Static data of %.20s retrieved", header->info.Identifier);
+}
+
+int32_t ASRetrieveOfflineStaticDataAndFingerQuality(const unsigned char *i_puc_DataPackage, int32_t i_i_ASOfflineDataPackageSize,
+	unsigned char *o_puc_ASStaticOfflineInfo, uint16_t *o_pApus_FingerNumber, uint16_t *o_pApus_FingerQuality)
+{
+	const FingerHeader *finger;
+	int finger_index;
+	REQUIRE_INTERFACE();
+	REQUIRE_PACKAGE(header, i_puc_DataPackage, i_i_ASOfflineDataPackageSize);
+	memcpy(o_puc_ASStaticOfflineInfo, &header->info, sizeof header->info);
+	finger = firstFinger(header);
+	for (finger_index = 0; finger_index < AS_FINGERS; finger_index++)
+	{
+		int present = finger_index < header->fingerCount;
+		o_pApus_FingerNumber[finger_index] = present ? finger->number : 0;
+		o_pApus_FingerQuality[finger_index] = present ? finger->quality : 0;
+		if (present)
+			finger = nextFinger(finger);
+	}
+	return finish(AS_OK, "Static data and %d finger qualities of %.20s retrieved", header->fingerCount, header->info.Identifier);
+}
+
+/* The SDK shows the fingers on screen; the stand-in prints a line per finger. */
+static int32_t displayFingers(const unsigned char *i_package, int32_t i_size, const int16_t *i_buttons)
+{
+	static const char *const button_names[] = { " Pass", " Fail", " Cancel" };
+	const FingerHeader *finger;
+	int finger_index;
+	REQUIRE_INTERFACE();
+	REQUIRE_PACKAGE(header, i_package, i_size);
+	finger = firstFinger(header);
+	for (finger_index = 0; finger_index < header->fingerCount; finger_index++, finger = nextFinger(finger))
+	{
+		printf("Finger %d: %d bytes", finger->number, finger->length);
+		if (g_session.displayQuality)
+			printf(", quality %d", finger->quality);
+		printf("\n");
+	}
+	if (i_buttons != NULL)
+	{
+		printf("Buttons:");
+		for (finger_index = 0; finger_index < 3; finger_index++)
+			if (i_buttons[finger_index])
+				printf("%s", button_names[finger_index]);
+		printf("\n");
+	}
+	fflush(stdout);
+	return finish(AS_OK, "Displayed %d fingers of %.20s", header->fingerCount, header->info.Identifier);
+}
+
+int32_t ASDisplayOfflineFingerData(const unsigned char *i_pB_UserProfilePackage, int32_t i_i_UserProfilePackageSize)
+{
+	return displayFingers(i_pB_UserProfilePackage, i_i_UserProfilePackageSize, NULL);
+}
+
+int32_t ASDisplayOfflineFingerDataEx(const unsigned char *i_pb_DataPackage, int32_t i_i_ASOfflineDataPackageSize, int16_t i_s_DisplayPass,
+	int16_t i_s_DisplayFail, int16_t i_s_DisplayCancel)
+{
+	int16_t buttons[3] = { i_s_DisplayPass, i_s_DisplayFail, i_s_DisplayCancel };
+	return displayFingers(i_pb_DataPackage, i_i_ASOfflineDataPackageSize, buttons);
+}
+
+static Upload *uploadUnder(uint32_t i_hostReference)
+{
+	int row;
+	for (row = 0; row < AS_REGISTER; row++)
+		if (g_uploads[row].used && g_uploads[row].hostReference == i_hostReference)
+			return &g_uploads[row];
+	return NULL;
+}
+
+static const PackageHeader *uploadHeader(const Upload *i_upload)
+{
+	return (const PackageHeader *)i_upload->package;
+}
+
+/* The latest enrolment upload of this identifier. */
+static const Upload *enrolment(const char *i_identifier)
+{
+	const Upload *latest = NULL;
+	int row;
+	for (row = 0; row < AS_REGISTER; row++)
+	{
+		const Upload *upload = &g_uploads[row];
+		if (upload->used && memcmp(uploadHeader(upload)->magic, "ASOP", 4) == 0
+			&& fieldIs(uploadHeader(upload)->info.Identifier, 20, i_identifier) && (latest == NULL || upload->sequence > latest->sequence))
+			latest = upload;
+	}
+	return latest;
+}
+
+static int32_t requireTransmit(const unsigned char *i_package, int32_t i_size)
+{
+	REQUIRE_INTERFACE();
+	if (!g_session.signedOn)
+		return finish(AS_NOT_SIGNED_ON, "No user signed on");
+	if (!g_session.demoMode && g_session.ip[0] == 0)
+		return finish(AS_NO_CONNECTION, "Connection details not set");
+	REQUIRE_PACKAGE(header, i_package, i_size);
+	(void)header;
+	return AS_OK;
+}
+
+/* Sends a valid package to the host, which files it under the host reference; takes the malloc'd package over. */
+static int32_t transmit(const char *i_user, uint32_t i_hostReference, uint32_t i_integratorKey, uint32_t i_publicKey, uint32_t i_verificationSearch,
+	unsigned char *i_package)
+{
+	int32_t size = ((const PackageHeader *)i_package)->size;
+	int32_t packets = (size + g_session.transPackageSize - 1) / g_session.transPackageSize;
+	Upload *upload = uploadUnder(i_hostReference);
+	int row;
+	if (g_session.demoMode)
+	{
+		free(i_package);
+		return finish(AS_OK, "Checked %d bytes in %d packets in demo mode; nothing filed", size, packets);
+	}
+	for (row = 0; upload == NULL && row < AS_REGISTER; row++)
+		if (!g_uploads[row].used)
+			upload = &g_uploads[row];
+	if (upload == NULL)
+	{
+		free(i_package);
+		return finish(AS_BAD_ARGUMENT, "Host register full");
+	}
+	free(upload->package);
+	upload->used = 1;
+	upload->hostReference = i_hostReference;
+	upload->integratorKey = i_integratorKey;
+	upload->publicKey = i_publicKey;
+	upload->verificationSearch = i_verificationSearch;
+	putText(upload->user, sizeof upload->user - 1, i_user);
+	upload->sequence = ++g_uploadSequence;
+	upload->time = time(NULL);
+	upload->package = i_package;
+	return finish(AS_OK, "Transmitted %d bytes in %d packets under host reference %u", size, packets, i_hostReference);
+}
+
+int32_t ASTransmitOfflineDataPackage(uint32_t i_ui_UploadRequestReference, uint32_t i_ui_IntegratorKey, const unsigned char *i_pB_UserProfilePackage,
+	int32_t i_i_UserProfilePackageSize)
+{
+	unsigned char *copy;
+	int32_t i_ret = requireTransmit(i_pB_UserProfilePackage, i_i_UserProfilePackageSize);
+	if (i_ret != AS_OK)
+		return i_ret;
+	copy = malloc(i_i_UserProfilePackageSize);
+	memcpy(copy, i_pB_UserProfilePackage, i_i_UserProfilePackageSize);
+	return transmit(g_session.userID, i_ui_UploadRequestReference, i_ui_IntegratorKey, 0, 0, copy);
+}
+
+int32_t ASUpdateAndTransmitExtOfflineDataPackagePS(const unsigned char *i_puc_SubUser, uint32_t i_ui_UploadRequestReference, uint32_t i_ui_IntegratorKey,
+	uint32_t i_ui_PublicKey, const unsigned char *i_pB_DataPackage, int32_t i_i_ASOfflineDataPackageSize, int16_t i_s_IdentifierType,
+	int16_t i_s_Gender, int16_t i_s_PopulationGroup, int16_t i_s_SearchType, const unsigned char *i_pB_ASStaticInfo, int i_b_PreviousConvictions,
+	uint32_t i_ui_PremiumService, uint32_t i_ui_VerificationSearch)
+{
+	PackageHeader *header;
+	unsigned char *copy;
+	int32_t i_ret = requireTransmit(i_pB_DataPackage, i_i_ASOfflineDataPackageSize);
+	if (i_ret != AS_OK)
+		return i_ret;
+	copy = malloc(i_i_ASOfflineDataPackageSize);
+	memcpy(copy, i_pB_DataPackage, i_i_ASOfflineDataPackageSize);
+	header = (PackageHeader *)copy;
+	header->identifierType = i_s_IdentifierType;
+	header->gender = i_s_Gender;
+	header->populationGroup = i_s_PopulationGroup;
+	header->searchType = i_s_SearchType;
+	if (i_pB_ASStaticInfo != NULL)
+		memcpy(&header->info, i_pB_ASStaticInfo, sizeof header->info);
+	header->previousConvictions = i_b_PreviousConvictions;
+	header->premiumService = i_ui_PremiumService;
+	return transmit(isEmpty(i_puc_SubUser) ? g_session.userID : (const char *)i_puc_SubUser, i_ui_UploadRequestReference, i_ui_IntegratorKey,
+		i_ui_PublicKey, i_ui_VerificationSearch, copy);
+}
+
+int32_t ASUpdateAndTransmitOfflineDataPackagePS(uint32_t i_ui_UploadRequestReference, uint32_t i_ui_IntegratorKey, uint32_t i_ui_PublicKey,
+	const unsigned char *i_pB_DataPackage, int32_t i_i_ASOfflineDataPackageSize, int16_t i_s_IdentifierType, int16_t i_s_Gender,
+	int16_t i_s_PopulationGroup, int16_t i_s_SearchType, const unsigned char *i_pB_ASStaticInfo, int i_b_PreviousConvictions,
+	uint32_t i_ui_PremiumService, uint32_t i_ui_VerificationSearch)
+{
+	return ASUpdateAndTransmitExtOfflineDataPackagePS(NULL, i_ui_UploadRequestReference, i_ui_IntegratorKey, i_ui_PublicKey, i_pB_DataPackage,
+		i_i_ASOfflineDataPackageSize, i_s_IdentifierType, i_s_Gender, i_s_PopulationGroup, i_s_SearchType, i_pB_ASStaticInfo,
+		i_b_PreviousConvictions, i_ui_PremiumService, i_ui_VerificationSearch);
+}
+
+int32_t ASRequestResult(int i_b_ShowProgress, const unsigned char *i_pb_Identifier, int32_t i_i_ASHostReference)
+{
+	const Upload *upload = uploadUnder((uint32_t)i_i_ASHostReference);
+	const char *identifier = i_pb_Identifier == NULL ? "" : (const char *)i_pb_Identifier;
+	REQUIRE_INTERFACE();
+	(void)i_b_ShowProgress;
+	if (upload == NULL || !fieldIs(uploadHeader(upload)->info.Identifier, 20, identifier))
+		return finish(AS_NOT_FOUND, "No upload of %s under host reference %d", identifier, i_i_ASHostReference);
+	return finish(AS_OK, "Result for %s under host reference %d: %.50s %.50s", identifier, i_i_ASHostReference,
+		uploadHeader(upload)->info.FirstNames, uploadHeader(upload)->info.Surname);
+}
+
+static void putInt32(char *o_field, int32_t i_value)
+{
+	memcpy(o_field, &i_value, sizeof i_value);
+}
+
+int32_t ASDownloadUserProfilePackage(const unsigned char *i_pb_UserID, void **o_pIntPtr_UserProfilePackage, int32_t *o_rI_UserProfilePackageSize,
+	int i_b_ShowProgressScreen)
+{
+	const char *userID = i_pb_UserID == NULL ? "" : (const char *)i_pb_UserID;
+	const Upload *upload = enrolment(userID);
+	ProfilePackage *package;
+	struct tm enrolled;
+	REQUIRE_INTERFACE();
+	(void)i_b_ShowProgressScreen;
+	if (g_session.ip[0] == 0)
+		return finish(AS_NO_CONNECTION, "Connection details not set");
+	if (upload == NULL)
+		return finish(AS_NOT_FOUND, "%s is not enrolled", userID);
+	localtime_r(&upload->time, &enrolled);
+	package = calloc(1, sizeof *package);
+	memcpy(package->magic, "ASUP", 4);
+	package->size = sizeof *package;
+	putText(package->profile.UserID, sizeof package->profile.UserID, userID);
+	memcpy(package->profile.Name, uploadHeader(upload)->info.FirstNames, sizeof package->profile.Name);
+	memcpy(package->profile.Surname, uploadHeader(upload)->info.Surname, sizeof package->profile.Surname);
+	putInt32(package->profile.UserReference, (int32_t)upload->hostReference);
+	putInt32(package->profile.InstitutionReference, (int32_t)upload->integratorKey);
+	putInt32(package->profile.UserSecurityLevel, 1);
+	putInt32(package->profile.EnrollDate, (enrolled.tm_year + 1900) * 10000 + (enrolled.tm_mon + 1) * 100 + enrolled.tm_mday);
+	putInt32(package->profile.EnrollTime, enrolled.tm_hour * 10000 + enrolled.tm_min * 100 + enrolled.tm_sec);
+	package->profile.NumberOfFingersAvailable = (unsigned char)uploadHeader(upload)->fingerCount;
+	*o_pIntPtr_UserProfilePackage = package;
+	*o_rI_UserProfilePackageSize = package->size;
+	return finish(AS_OK, "User profile of %s downloaded (%d bytes)", userID, package->size);
+}
+
+#define REQUIRE_PROFILE(package, bytes, length) \
+	const ProfilePackage *package = (const ProfilePackage *)(bytes); \
+	if (package == NULL || (length) != (int32_t)sizeof *package || package->size != (length) || memcmp(package->magic, "ASUP", 4) != 0) \
+		return finish(AS_INVALID_PACKAGE, "Invalid user profile package")
+
+int32_t ASLoadUserProfilePackage(const unsigned char *i_pB_UserProfilePackage, int32_t i_i_UserProfilePackageSize)
+{
+	REQUIRE_INTERFACE();
+	REQUIRE_PROFILE(package, i_pB_UserProfilePackage, i_i_UserProfilePackageSize);
+	g_session.profile = package->profile;
+	g_session.profileLoaded = 1;
+	return finish(AS_OK, "User profile of %.20s loaded", package->profile.UserID);
+}
+
+static int32_t retrieveProfile(const unsigned char *i_package, int32_t i_size, unsigned char *o_staticData, size_t i_bytes)
+{
+	REQUIRE_INTERFACE();
+	REQUIRE_PROFILE(package, i_package, i_size);
+	memcpy(o_staticData, &package->profile, i_bytes);
+	return finish(AS_OK, "User profile static data of %.20s retrieved", package->profile.UserID);
+}
+
+int32_t ASRetrieveUserProfilePackageStaticData(const unsigned char *i_pB_UserProfilePackage, int32_t i_i_UserProfilePackageSize,
+	unsigned char *o_pB_ASUserProfilePackageStaticData)
+{
+	return retrieveProfile(i_pB_UserProfilePackage, i_i_UserProfilePackageSize, o_pB_ASUserProfilePackageStaticData, 60);
+}
+
+int32_t ASRetrieveUserProfilePackageStaticDataEx(const unsigned char *i_pb_UserProfilePackage, int32_t i_i_UserProfilePackageSize,
+	unsigned char *o_pb_ASUserProfilePackageStaticData)
+{
+	return retrieveProfile(i_pb_UserProfilePackage, i_i_UserProfilePackageSize, o_pb_ASUserProfilePackageStaticData,
+		sizeof(Ts_ASUserProfileStaticInfoEx));
 }

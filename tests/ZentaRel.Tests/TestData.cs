@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.InteropServices;
 using System.Text;
 using Xunit;
 
@@ -49,6 +50,26 @@ namespace ZentaRel.Tests
 				Assert.Equal(0, i_as.GALTEMEXGetLastMessage(ref o_code, pMessage));
 			}
 			return Text(message);
+		}
+
+		/// <summary>Signs operator1 on online and captures an enrolment package of that person.</summary>
+		public static unsafe IntPtr SignOnAndCapture(ManagedClass i_as, string i_identifier, string i_firstNames, string i_surname)
+		{
+			IntPtr o_package = IntPtr.Zero;
+			fixed (byte* ip = Ascii("localhost"), port = Ascii("5000"), user = Ascii("operator1"))
+			fixed (byte* info = ManagedClass.RawSerializeEx(StaticInfo(i_identifier, i_firstNames, i_surname)))
+			{
+				Assert.Equal(0, i_as.GALTEMEXSetConnectionDetails(ip, port));
+				Assert.Equal(0, i_as.GALTEMEXUserSignOn(user, false, true));
+				Assert.Equal(0, i_as.GALTEMEXOfflineCapturePS(user, 42, 1, 2, 3, 4, info, &o_package, false, 0));
+			}
+			return o_package;
+		}
+
+		/// <summary>The package's size, which the capture calls leave at offset 4.</summary>
+		public static int PackageSize(IntPtr i_package)
+		{
+			return Marshal.ReadInt32(i_package, 4);
 		}
 
 		public static Ts_ASStaticInfo StaticInfo(string i_identifier, string i_firstNames, string i_surname)
