@@ -113,6 +113,19 @@ typedef struct
 static Upload g_uploads[AS_REGISTER];
 static unsigned long g_uploadSequence;
 
+/* A verification's result; the host keeps those of the fingerprint verifications, with a copy of the portrait. */
+typedef struct
+{
+	int used;
+	uint32_t hostReference;
+	char idNumber[AS_TEXT], firstNames[51], surname[51], responseCode[11], status[11], responseMessage[101], dateTime[51];
+	char verificationReference[11];
+	unsigned char *portrait;
+	uint32_t portraitSize;
+} Verdict;
+
+static Verdict g_results[AS_REGISTER];
+
 /* The settings and sign-on that ASCreateInterface sets up and ASDestroyInterface forgets. */
 static struct
 {
@@ -763,4 +776,244 @@ int32_t ASRetrieveUserProfilePackageStaticDataEx(const unsigned char *i_pb_UserP
 {
 	return retrieveProfile(i_pb_UserProfilePackage, i_i_UserProfilePackageSize, o_pb_ASUserProfilePackageStaticData,
 		sizeof(Ts_ASUserProfileStaticInfoEx));
+}
+
+typedef struct
+{
+	const unsigned char *bytes;
+	uint32_t number, length;
+} Finger;
+
+static int32_t requireVerification(const unsigned char *i_userID, const unsigned char *i_idNumber)
+{
+	REQUIRE_INTERFACE();
+	if (g_session.verificationIP[0] == 0)
+		return finish(AS_NO_CONNECTION, "Verification connection details not set");
+	if (isEmpty(i_userID) || isEmpty(i_idNumber))
+		return finish(AS_BAD_ARGUMENT, "Missing user ID or ID number");
+	return AS_OK;
+}
+
+/* Starts a verdict on the ID number: the names of its enrolment, the time now and the host reference. */
+static const Upload *lookUp(Verdict *o_verdict, const unsigned char *i_idNumber, int32_t i_hostReference)
+{
+	const Upload *enrolled = enrolment((const char *)i_idNumber);
+	time_t now = time(NULL);
+	struct tm local;
+	memset(o_verdict, 0, sizeof *o_verdict);
+	o_verdict->hostReference = (uint32_t)i_hostReference;
+	snprintf(o_verdict->idNumber, sizeof o_verdict->idNumber, "%s", (const char *)i_idNumber);
+	if (enrolled != NULL)
+	{
+		snprintf(o_verdict->firstNames, sizeof o_verdict->firstNames, "%.50s", uploadHeader(enrolled)->info.FirstNames);
+		snprintf(o_verdict->surname, sizeof o_verdict->surname, "%.50s", uploadHeader(enrolled)->info.Surname);
+	}
+	localtime_r(&now, &local);
+	strftime(o_verdict->dateTime, sizeof o_verdict->dateTime, "%Y-%m-%d %H:%M:%S", &local);
+	snprintf(o_verdict->verificationReference, sizeof o_verdict->verificationReference, "%d", i_hostReference);
+	return enrolled;
+}
+
+static void judge(Verdict *io_verdict, const char *i_responseCode, const char *i_status, const char *i_message)
+{
+	snprintf(io_verdict->responseCode, sizeof io_verdict->responseCode, "%s", i_responseCode);
+	snprintf(io_verdict->status, sizeof io_verdict->status, "%s", i_status);
+	snprintf(io_verdict->responseMessage, sizeof io_verdict->responseMessage, i_message, io_verdict->idNumber);
+}
+
+#define PUT(record, field, text) putText((record)->field, sizeof (record)->field, text)
+
+/* The verdict's fields that every result record has. */
+#define PUT_VERDICT(record, verdict, dateTimeField) \
+	PUT(record, FirstNames, (verdict)->firstNames); \
+	PUT(record, Surname, (verdict)->surname); \
+	PUT(record, ResponseCode, (verdict)->responseCode); \
+	PUT(record, ResponseMessage, (verdict)->responseMessage); \
+	PUT(record, Status, (verdict)->status); \
+	PUT(record, dateTimeField, (verdict)->dateTime); \
+	PUT(record, VerificationReference, (verdict)->verificationReference)
+
+/* Copies the verdict's portrait into the caller's buffer, writes its size and returns where it now is. */
+static unsigned char *putPortrait(char *o_sizeField, size_t i_fieldSize, unsigned char *o_portrait, const Verdict *i_verdict)
+{
+	char size[16];
+	snprintf(size, sizeof size, "%u", i_verdict->portraitSize);
+	putText(o_sizeField, i_fieldSize, size);
+	if (i_verdict->portrait == NULL || o_portrait == NULL)
+		return NULL;
+	memcpy(o_portrait, i_verdict->portrait, i_verdict->portraitSize);
+	return o_portrait;
+}
+
+#define PUT_FINGERPRINT_RESULT(record, verdict, dateTimeField, portrait) \
+	PUT_VERDICT(record, verdict, dateTimeField); \
+	(record)->Portrait = putPortrait((record)->PortraitSize, sizeof (record)->PortraitSize, portrait, verdict)
+
+int32_t ASIDVerification(const unsigned char *i_puc_UserID, uint32_t i_i_IntegratorsKey, const unsigned char *i_puc_UserMachineReference,
+	const unsigned char *i_puc_IDNumber, const unsigned char *i_puc_Portrait, uint32_t i_ui_PortraitSize, int32_t i_i_ApplicationCode,
+	const unsigned char *i_puc_ReferenceNo, int32_t i_i_ASHostReference, unsigned char *o_puc_ASDIAStaticIDInfoResult)
+{
+	Ts_ASStaticIDVerificationInfoResult *result = (Ts_ASStaticIDVerificationInfoResult *)o_puc_ASDIAStaticIDInfoResult;
+	Verdict verdict;
+	int found;
+	int32_t i_ret = requireVerification(i_puc_UserID, i_puc_IDNumber);
+	(void)i_i_IntegratorsKey, (void)i_puc_UserMachineReference, (void)i_puc_Portrait, (void)i_ui_PortraitSize, (void)i_i_ApplicationCode;
+	if (i_ret != AS_OK)
+		return i_ret;
+	found = lookUp(&verdict, i_puc_IDNumber, i_i_ASHostReference) != NULL;
+	if (found)
+		judge(&verdict, "0", "FOUND", "ID number %s found");
+	else
+		judge(&verdict, "5", "NOT FOUND", "ID number %s not found");
+	memset(result, 0, sizeof *result);
+	PUT_VERDICT(result, &verdict, ResultDateTime);
+	PUT(result, Reference, i_puc_ReferenceNo == NULL ? "" : (const char *)i_puc_ReferenceNo);
+	return finish(found ? AS_OK : AS_NOT_FOUND, "%s", verdict.responseMessage);
+}
+
+static int fingerMatches(const PackageHeader *i_enrolled, const Finger *i_finger)
+{
+	const FingerHeader *finger = firstFinger(i_enrolled);
+	int finger_index;
+	for (finger_index = 0; finger_index < i_enrolled->fingerCount; finger_index++, finger = nextFinger(finger))
+		if (finger->number == i_finger->number)
+			return finger->length == i_finger->length && memcmp(finger + 1, i_finger->bytes, finger->length) == 0;
+	return 0;
+}
+
+static int packageFingers(const PackageHeader *i_header, Finger *o_fingers)
+{
+	const FingerHeader *finger = firstFinger(i_header);
+	int finger_index;
+	for (finger_index = 0; finger_index < i_header->fingerCount && finger_index < AS_FINGERS; finger_index++, finger = nextFinger(finger))
+	{
+		o_fingers[finger_index].bytes = (const unsigned char *)(finger + 1);
+		o_fingers[finger_index].number = finger->number;
+		o_fingers[finger_index].length = finger->length;
+	}
+	return finger_index;
+}
+
+/* Compares the fingers with the enrolment of the ID number and keeps the verdict under the host reference. */
+static int32_t verifyFingers(Verdict *o_verdict, const unsigned char *i_idNumber, int32_t i_hostReference, const Finger *i_fingers, int i_count,
+	const unsigned char *i_portrait, uint32_t i_portraitSize)
+{
+	const Upload *enrolled = lookUp(o_verdict, i_idNumber, i_hostReference);
+	Verdict *kept = NULL;
+	int matches = 0, finger_index, row;
+	for (finger_index = 0; enrolled != NULL && finger_index < i_count; finger_index++)
+		matches += fingerMatches(uploadHeader(enrolled), &i_fingers[finger_index]);
+	if (enrolled == NULL)
+		judge(o_verdict, "5", "NOT FOUND", "ID number %s is not enrolled");
+	else if (matches == i_count)
+		judge(o_verdict, "0", "MATCH", "Fingerprints match ID number %s");
+	else
+		judge(o_verdict, "1", "NO MATCH", "Fingerprints do not match ID number %s");
+	if (i_portrait != NULL && i_portraitSize > 0)
+	{
+		o_verdict->portrait = (unsigned char *)i_portrait;
+		o_verdict->portraitSize = i_portraitSize;
+	}
+	for (row = 0; row < AS_REGISTER; row++)
+		if (g_results[row].used && g_results[row].hostReference == o_verdict->hostReference && strcmp(g_results[row].idNumber, o_verdict->idNumber) == 0)
+			kept = &g_results[row];
+	for (row = 0; kept == NULL && row < AS_REGISTER; row++)
+		if (!g_results[row].used)
+			kept = &g_results[row];
+	if (kept == NULL)
+		return finish(AS_BAD_ARGUMENT, "Verification results full");
+	free(kept->portrait);
+	*kept = *o_verdict;
+	kept->used = 1;
+	if (o_verdict->portrait != NULL)
+	{
+		kept->portrait = malloc(o_verdict->portraitSize);
+		memcpy(kept->portrait, o_verdict->portrait, o_verdict->portraitSize);
+	}
+	return finish(enrolled != NULL ? AS_OK : AS_NOT_FOUND, "%s", o_verdict->responseMessage);
+}
+
+int32_t DN_ASFingerprintVerification(const unsigned char *i_puc_UserID, uint32_t i_i_IntegratorsKey, const unsigned char *i_puc_UserMachineReference,
+	const unsigned char *i_i_IDNumber, const unsigned char *i_puc_Portrait, uint32_t i_ui_PortraitSize, int32_t i_i_ApplicationCode,
+	const unsigned char *i_puc_ReferenceNo, int32_t i_i_ASHostReference, const unsigned char *i_puc_Finger1, uint32_t i_ui_Finger1Nr,
+	uint32_t i_ui_Finger1Size, const unsigned char *i_puc_Finger2, uint32_t i_ui_Finger2Nr, uint32_t i_ui_Finger2Size,
+	unsigned char *o_puc_ASDIAStaticDHAInfoResult, unsigned char *o_puc_Portrait)
+{
+	Ts_ASStaticFingerprintResponse *result = (Ts_ASStaticFingerprintResponse *)o_puc_ASDIAStaticDHAInfoResult;
+	Finger fingers[2] = { { i_puc_Finger1, i_ui_Finger1Nr, i_ui_Finger1Size }, { i_puc_Finger2, i_ui_Finger2Nr, i_ui_Finger2Size } };
+	Verdict verdict;
+	int32_t i_ret = requireVerification(i_puc_UserID, i_i_IDNumber);
+	(void)i_i_IntegratorsKey, (void)i_puc_UserMachineReference, (void)i_i_ApplicationCode, (void)i_puc_ReferenceNo;
+	if (i_ret != AS_OK)
+		return i_ret;
+	if (i_puc_Finger1 == NULL || i_ui_Finger1Size == 0 || i_puc_Finger2 == NULL || i_ui_Finger2Size == 0)
+		return finish(AS_BAD_ARGUMENT, "Missing finger");
+	i_ret = verifyFingers(&verdict, i_i_IDNumber, i_i_ASHostReference, fingers, 2, i_puc_Portrait, i_ui_PortraitSize);
+	memset(result, 0, sizeof *result);
+	PUT_FINGERPRINT_RESULT(result, &verdict, ResultDateTime, o_puc_Portrait);
+	return i_ret;
+}
+
+int32_t DN_ASFingerprintVerificationFromPackage(const unsigned char *i_puc_UserID, uint32_t i_i_IntegratorsKey,
+	const unsigned char *i_puc_UserMachineReference, const unsigned char *i_i_IDNumber, const unsigned char *i_puc_Portrait,
+	uint32_t i_ui_PortraitSize, int32_t i_i_ApplicationCode, const unsigned char *i_puc_ReferenceNo, int32_t i_i_ASHostReference,
+	const unsigned char *i_puc_DataPackage, int32_t i_i_ASOfflineDataPackageSize, unsigned char *o_puc_AStaticFingerprintInfoResult,
+	unsigned char *o_puc_Portrait)
+{
+	Ts_ASStaticFingerprintResponse *result = (Ts_ASStaticFingerprintResponse *)o_puc_AStaticFingerprintInfoResult;
+	Finger fingers[AS_FINGERS];
+	Verdict verdict;
+	int32_t i_ret = requireVerification(i_puc_UserID, i_i_IDNumber);
+	(void)i_i_IntegratorsKey, (void)i_puc_UserMachineReference, (void)i_i_ApplicationCode, (void)i_puc_ReferenceNo;
+	if (i_ret != AS_OK)
+		return i_ret;
+	REQUIRE_PACKAGE(header, i_puc_DataPackage, i_i_ASOfflineDataPackageSize);
+	i_ret = verifyFingers(&verdict, i_i_IDNumber, i_i_ASHostReference, fingers, packageFingers(header, fingers), i_puc_Portrait, i_ui_PortraitSize);
+	memset(result, 0, sizeof *result);
+	PUT_FINGERPRINT_RESULT(result, &verdict, ResultDateTime, o_puc_Portrait);
+	return i_ret;
+}
+
+int32_t DN_ASFingerprintVerificationByReference(const unsigned char *i_puc_UserID, uint32_t i_i_IntegratorsKey,
+	const unsigned char *i_puc_UserMachineReference, const unsigned char *i_i_IDNumber, const unsigned char *i_puc_Portrait,
+	uint32_t i_ui_PortraitSize, int32_t i_i_ApplicationCode, const unsigned char *i_puc_ReferenceNo, int32_t i_i_ASHostReference,
+	unsigned char *o_puc_ASDIAStaticDHAInfoResultByRef, unsigned char *o_puc_Portrait)
+{
+	Ts_ASStaticFingerprintResponseByRef *result = (Ts_ASStaticFingerprintResponseByRef *)o_puc_ASDIAStaticDHAInfoResultByRef;
+	const Upload *upload = uploadUnder((uint32_t)i_i_ASHostReference);
+	Finger fingers[AS_FINGERS];
+	Verdict verdict;
+	int32_t i_ret = requireVerification(i_puc_UserID, i_i_IDNumber);
+	(void)i_i_IntegratorsKey, (void)i_puc_UserMachineReference, (void)i_i_ApplicationCode;
+	if (i_ret != AS_OK)
+		return i_ret;
+	if (upload == NULL)
+		return finish(AS_NOT_FOUND, "No upload under host reference %d", i_i_ASHostReference);
+	i_ret = verifyFingers(&verdict, i_i_IDNumber, i_i_ASHostReference, fingers, packageFingers(uploadHeader(upload), fingers), i_puc_Portrait,
+		i_ui_PortraitSize);
+	memset(result, 0, sizeof *result);
+	PUT_FINGERPRINT_RESULT(result, &verdict, ResultDateTime, o_puc_Portrait);
+	PUT(result, IDNumber, verdict.idNumber);
+	PUT(result, Reference, i_puc_ReferenceNo == NULL ? "" : (const char *)i_puc_ReferenceNo);
+	return i_ret;
+}
+
+int32_t DN_ASVerificationResultByAfisReference(uint32_t i_ui_ASHostReference, const unsigned char *i_puc_IDNumber,
+	unsigned char *o_puc_ASResultRetrieveByASRefResponse, unsigned char *o_puc_Portrait)
+{
+	Ts_ASResultRetrieveByASRefResponse *result = (Ts_ASResultRetrieveByASRefResponse *)o_puc_ASResultRetrieveByASRefResponse;
+	const char *idNumber = i_puc_IDNumber == NULL ? "" : (const char *)i_puc_IDNumber;
+	int row;
+	REQUIRE_INTERFACE();
+	for (row = 0; row < AS_REGISTER; row++)
+	{
+		const Verdict *kept = &g_results[row];
+		if (kept->used && kept->hostReference == i_ui_ASHostReference && strcmp(kept->idNumber, idNumber) == 0)
+		{
+			memset(result, 0, sizeof *result);
+			PUT_FINGERPRINT_RESULT(result, kept, ResultsDateTime, o_puc_Portrait);
+			return finish(AS_OK, "Result of %s under host reference %u: %s", idNumber, i_ui_ASHostReference, kept->status);
+		}
+	}
+	return finish(AS_NOT_FOUND, "No result of %s under host reference %u", idNumber, i_ui_ASHostReference);
 }
