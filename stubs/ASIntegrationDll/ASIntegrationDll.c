@@ -167,6 +167,12 @@ static int isEmpty(const unsigned char *i_text)
 	return i_text == NULL || i_text[0] == 0;
 }
 
+/* A string handed in, or "" when none came. */
+static const char *textOf(const unsigned char *i_text)
+{
+	return i_text == NULL ? "" : (const char *)i_text;
+}
+
 /* Writes text into a fixed record field, NUL-padded. */
 static void putText(char *o_field, size_t i_size, const char *i_text)
 {
@@ -224,11 +230,19 @@ int32_t ASUserSignOn(const unsigned char *i_pb_UserID, int i_b_AllowUserIDEdit, 
 	return finish(AS_OK, "User %s signed on %s", userID, i_b_OnlineSignOn ? "online" : "offline");
 }
 
-int32_t ASSignOffCurrentUser(void)
+static int32_t requireSignedOn(void)
 {
 	REQUIRE_INTERFACE();
 	if (!g_session.signedOn)
 		return finish(AS_NOT_SIGNED_ON, "No user signed on");
+	return AS_OK;
+}
+
+int32_t ASSignOffCurrentUser(void)
+{
+	int32_t i_ret = requireSignedOn();
+	if (i_ret != AS_OK)
+		return i_ret;
 	g_session.signedOn = 0;
 	return finish(AS_OK, "User %s signed off", g_session.userID);
 }
@@ -409,9 +423,9 @@ static const PackageHeader *validPackage(const unsigned char *i_package, int32_t
 
 static int32_t requireCapture(const unsigned char *i_userID)
 {
-	REQUIRE_INTERFACE();
-	if (!g_session.signedOn)
-		return finish(AS_NOT_SIGNED_ON, "No user signed on");
+	int32_t i_ret = requireSignedOn();
+	if (i_ret != AS_OK)
+		return i_ret;
 	if (isEmpty(i_userID))
 		return finish(AS_BAD_ARGUMENT, "Missing user ID");
 	return AS_OK;
@@ -488,7 +502,7 @@ int32_t ASOfflineCaptureVerification(const unsigned char *i_puc_UserID, uint32_t
 	putText(header.UserID, sizeof header.UserID, (const char *)i_puc_UserID);
 	header.externalKey = (int32_t)i_ui_ExternalKey;
 	putText(header.info.Identifier, sizeof header.info.Identifier, (const char *)i_i_IDNumber);
-	putText(header.info.BarcodeOrReference, sizeof header.info.BarcodeOrReference, i_puc_ReferenceNo == NULL ? "" : (const char *)i_puc_ReferenceNo);
+	putText(header.info.BarcodeOrReference, sizeof header.info.BarcodeOrReference, textOf(i_puc_ReferenceNo));
 	*o_ppuc_DataPackage = capturePackage(&header, 1, 5, 2);
 	return finish(AS_OK, "Captured fingers 1 and 6 of %.20s (%d bytes)", header.info.Identifier, header.size);
 }
@@ -604,9 +618,9 @@ static const Upload *enrolment(const char *i_identifier)
 
 static int32_t requireTransmit(const unsigned char *i_package, int32_t i_size)
 {
-	REQUIRE_INTERFACE();
-	if (!g_session.signedOn)
-		return finish(AS_NOT_SIGNED_ON, "No user signed on");
+	int32_t i_ret = requireSignedOn();
+	if (i_ret != AS_OK)
+		return i_ret;
 	if (!g_session.demoMode && g_session.ip[0] == 0)
 		return finish(AS_NO_CONNECTION, "Connection details not set");
 	REQUIRE_PACKAGE(header, i_package, i_size);
@@ -698,7 +712,7 @@ int32_t ASUpdateAndTransmitOfflineDataPackagePS(uint32_t i_ui_UploadRequestRefer
 int32_t ASRequestResult(int i_b_ShowProgress, const unsigned char *i_pb_Identifier, int32_t i_i_ASHostReference)
 {
 	const Upload *upload = uploadUnder((uint32_t)i_i_ASHostReference);
-	const char *identifier = i_pb_Identifier == NULL ? "" : (const char *)i_pb_Identifier;
+	const char *identifier = textOf(i_pb_Identifier);
 	REQUIRE_INTERFACE();
 	(void)i_b_ShowProgress;
 	if (upload == NULL || !fieldIs(uploadHeader(upload)->info.Identifier, 20, identifier))
@@ -715,7 +729,7 @@ static void putInt32(char *o_field, int32_t i_value)
 int32_t ASDownloadUserProfilePackage(const unsigned char *i_pb_UserID, void **o_pIntPtr_UserProfilePackage, int32_t *o_rI_UserProfilePackageSize,
 	int i_b_ShowProgressScreen)
 {
-	const char *userID = i_pb_UserID == NULL ? "" : (const char *)i_pb_UserID;
+	const char *userID = textOf(i_pb_UserID);
 	const Upload *upload = enrolment(userID);
 	ProfilePackage *package;
 	struct tm enrolled;
@@ -867,7 +881,7 @@ int32_t ASIDVerification(const unsigned char *i_puc_UserID, uint32_t i_i_Integra
 		judge(&verdict, "5", "NOT FOUND", "ID number %s not found");
 	memset(result, 0, sizeof *result);
 	PUT_VERDICT(result, &verdict, ResultDateTime);
-	PUT(result, Reference, i_puc_ReferenceNo == NULL ? "" : (const char *)i_puc_ReferenceNo);
+	PUT(result, Reference, textOf(i_puc_ReferenceNo));
 	return finish(found ? AS_OK : AS_NOT_FOUND, "%s", verdict.responseMessage);
 }
 
@@ -994,7 +1008,7 @@ int32_t DN_ASFingerprintVerificationByReference(const unsigned char *i_puc_UserI
 	memset(result, 0, sizeof *result);
 	PUT_FINGERPRINT_RESULT(result, &verdict, ResultDateTime, o_puc_Portrait);
 	PUT(result, IDNumber, verdict.idNumber);
-	PUT(result, Reference, i_puc_ReferenceNo == NULL ? "" : (const char *)i_puc_ReferenceNo);
+	PUT(result, Reference, textOf(i_puc_ReferenceNo));
 	return i_ret;
 }
 
@@ -1002,7 +1016,7 @@ int32_t DN_ASVerificationResultByAfisReference(uint32_t i_ui_ASHostReference, co
 	unsigned char *o_puc_ASResultRetrieveByASRefResponse, unsigned char *o_puc_Portrait)
 {
 	Ts_ASResultRetrieveByASRefResponse *result = (Ts_ASResultRetrieveByASRefResponse *)o_puc_ASResultRetrieveByASRefResponse;
-	const char *idNumber = i_puc_IDNumber == NULL ? "" : (const char *)i_puc_IDNumber;
+	const char *idNumber = textOf(i_puc_IDNumber);
 	int row;
 	REQUIRE_INTERFACE();
 	for (row = 0; row < AS_REGISTER; row++)
