@@ -456,13 +456,13 @@ namespace ZentaRel
         {
             Int32 i_ret = 0;
 
-            // Both version reads resolve against Environment.CurrentDirectory, not the folder this
-            // assembly was loaded from, so the check fails if the host process starts in another
-            // working directory. FileVersionInfo.GetVersionInfo throws FileNotFoundException when
-            // either file is absent there, and that exception escapes this method unwrapped
-            // because it is raised outside the try block.
-            FileVersionInfo dnfile = FileVersionInfo.GetVersionInfo(Environment.CurrentDirectory + "\\ASIntegrationDll.dll");
-            FileVersionInfo dnfilev = FileVersionInfo.GetVersionInfo(Environment.CurrentDirectory + "\\ZentaRel.dll");
+            // Both version reads resolve against the folder this assembly was loaded from, whatever
+            // the host process's working directory. FileVersionInfo.GetVersionInfo throws
+            // FileNotFoundException when either file is absent there, and that exception escapes
+            // this method unwrapped because it is raised outside the try block.
+            string folder = System.IO.Path.GetDirectoryName(typeof(ManagedClass).Assembly.Location);
+            FileVersionInfo dnfile = FileVersionInfo.GetVersionInfo(folder + "\\ASIntegrationDll.dll");
+            FileVersionInfo dnfilev = FileVersionInfo.GetVersionInfo(folder + "\\ZentaRel.dll");
 
             //compare versions
             if (dnfile.FileVersion == dnfilev.FileVersion)

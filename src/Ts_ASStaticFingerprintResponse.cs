@@ -12,7 +12,6 @@ namespace ZentaRel
 		public byte[] VerificationReference;
 		[MarshalAs(UnmanagedType.ByValArray, SizeConst = 50)]
 		public byte[] FirstNames;
-		[MarshalAs(UnmanagedType.ByValArray, SizeConst = 50)]
 		public unsafe byte* Portrait;
 		[MarshalAs(UnmanagedType.ByValArray, SizeConst = 10)]
 		public byte[] PortraitSize;

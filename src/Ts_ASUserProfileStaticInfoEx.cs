@@ -25,10 +25,8 @@ namespace ZentaRel
 		[MarshalAs(UnmanagedType.ByValArray, SizeConst = 4)]
 		public byte[] EnrollTime;
 		/// <summary>
-		/// This is a plain byte and not an array, so SizeConst does not apply. It takes one byte at
-		/// offset 80.
+		/// This is a plain byte and not an array. It takes one byte at offset 80.
 		/// </summary>
-		[MarshalAs(UnmanagedType.ByValArray, SizeConst = 1)]
 		public byte NumberOfFingersAvailable;
 	}
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Reflection;
 using Xunit;
 
 namespace ZentaRel.Tests
@@ -25,18 +26,22 @@ namespace ZentaRel.Tests
 		}
 
 		[Fact]
-		public void CreateThrowsWhenTheLibraryVersionDiffersFromZentaRel()
+		public void CreateComparesTheVersionsBesideZentaRelAndThrowsWhenTheyDiffer()
 		{
 			string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
 			string previous = Environment.CurrentDirectory;
 			string other = typeof(Assert).Assembly.Location;
 			Directory.CreateDirectory(folder);
-			File.Copy(Path.Combine(previous, "ZentaRel.dll"), Path.Combine(folder, "ZentaRel.dll"));
+			File.Copy(typeof(ManagedClass).Assembly.Location, Path.Combine(folder, "ZentaRel.dll"));
 			File.Copy(other, Path.Combine(folder, "ASIntegrationDll.dll"));
 			try
 			{
 				Environment.CurrentDirectory = folder;
-				Exception thrown = Assert.Throws<Exception>(() => new ManagedClass().GALTEMEXCreateInterface());
+				Assert.Equal(0, new ManagedClass().GALTEMEXCreateInterface());
+
+				Type copy = Assembly.LoadFile(Path.Combine(folder, "ZentaRel.dll")).GetType("ZentaRel.ManagedClass");
+				Exception thrown = Assert.Throws<TargetInvocationException>(() =>
+					copy.GetMethod("GALTEMEXCreateInterface").Invoke(Activator.CreateInstance(copy), null)).InnerException;
 				Assert.Equal("ASIntegrationDll file version " + FileVersionInfo.GetVersionInfo(other).FileVersion
 					+ " mismatch with ZentaRel file version 1.0.0.0", thrown.Message);
 			}
