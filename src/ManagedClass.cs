@@ -461,11 +461,11 @@ namespace ZentaRel
             // FileNotFoundException when either file is absent there, and that exception escapes
             // this method unwrapped because it is raised outside the try block.
             string folder = System.IO.Path.GetDirectoryName(typeof(ManagedClass).Assembly.Location);
-            FileVersionInfo dnfile = FileVersionInfo.GetVersionInfo(folder + "\\ASIntegrationDll.dll");
-            FileVersionInfo dnfilev = FileVersionInfo.GetVersionInfo(folder + "\\ZentaRel.dll");
+            FileVersionInfo nativeVersionInfo = FileVersionInfo.GetVersionInfo(folder + "\\ASIntegrationDll.dll");
+            FileVersionInfo managedVersionInfo = FileVersionInfo.GetVersionInfo(folder + "\\ZentaRel.dll");
 
             //compare versions
-            if (dnfile.FileVersion == dnfilev.FileVersion)
+            if (nativeVersionInfo.FileVersion == managedVersionInfo.FileVersion)
             {
                 // call unmanaged code 
                 try
@@ -483,7 +483,7 @@ namespace ZentaRel
             {
                 // Raised instead of returning a code, so a caller that only checks the Int32
                 // result must also catch this to detect the mismatch.
-                throw new Exception("ASIntegrationDll file version " + dnfile.FileVersion + " mismatch with ZentaRel file version " + dnfilev.FileVersion);
+                throw new Exception("ASIntegrationDll file version " + nativeVersionInfo.FileVersion + " mismatch with ZentaRel file version " + managedVersionInfo.FileVersion);
             }
             return i_ret;
         }
